@@ -20,7 +20,8 @@ public class MessageCanvas : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-
+        showPopMsg(heading, description);
+        pauseGame();
     }
 
     public void OKButton()

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -35,5 +36,30 @@ public static class Session
                 value = Activator.CreateInstance(value.GetType());
             field.Key.SetValue(null, value);
         }
+    }
+
+    /// <summary>A new run at the start, as the example begins: the menu is loaded, not yet started.</summary>
+    public static void Boot()
+    {
+        NewRun();
+        Commands.Boot();
+    }
+
+    /// <summary>From the menu into level 1, its objective popup closed.</summary>
+    public static void PlayLevel1()
+    {
+        Boot();
+        Run("MainMenu Game 1", "MainMenu startGame", "MessageCanvas OKButton");
+    }
+
+    public static void Run(params string[] commands)
+    {
+        foreach (string command in commands)
+            Commands.Run(command);
+    }
+
+    public static T Find<T>(string name)
+    {
+        return GameObject.Find(name).GetComponent<T>();
     }
 }

@@ -27,6 +27,12 @@ namespace UnityEngine
         /// <summary>What GUI.Label drew in the last frame.</summary>
         public static List<string> Labels = new List<string>();
 
+        /// <summary>The live objects, earliest created first.</summary>
+        public static IEnumerable<GameObject> Objects
+        {
+            get { return objects; }
+        }
+
         /// <summary>Set when the game calls Application.Quit.</summary>
         public static bool QuitRequested;
 
@@ -50,8 +56,8 @@ namespace UnityEngine
             keysDown.Add(key);
         }
 
-        /// <summary>Runs one frame of the given length in seconds.</summary>
-        public static void Frame(float seconds)
+        /// <summary>Runs one frame of the given length in seconds; true when it ended by loading a scene.</summary>
+        public static bool Frame(float seconds)
         {
             frame++;
             Time.deltaTime = seconds * Time.timeScale;
@@ -69,7 +75,7 @@ namespace UnityEngine
                 if (b.live && b.started)
                     Send(b, "Update");
             }
-            foreach (var due in invokes.Where(i => i.due <= scaledTime).ToArray())
+            foreach (var due in invokes.Where(i => i.due <= scaledTime + 0.0001f).ToArray())
             {
                 invokes.Remove(due);
                 if (!due.owner.destroyed)
@@ -86,12 +92,12 @@ namespace UnityEngine
             foreach (Routine r in routines.Where(r => r.endOfFrame).ToArray())
                 Resume(r);
             Flush();
-            if (pendingScene >= 0)
-            {
-                Load(pendingScene);
-                Flush();
-            }
             keysDown.Clear();
+            if (pendingScene < 0)
+                return false;
+            Load(pendingScene);
+            Flush();
+            return true;
         }
 
         internal static void Invoke(MonoBehaviour owner, string name, float time)
@@ -139,19 +145,23 @@ namespace UnityEngine
             ActivatePending();
         }
 
-        /// <summary>Each active component not yet enabled gets Awake (once) then OnEnable, in creation order.</summary>
+        /// <summary>
+        /// Each active component not yet enabled gets Awake (once) then OnEnable, in creation order;
+        /// one still in its Awake is enabled when that returns.
+        /// </summary>
         internal static void ActivatePending()
         {
             if (building)
                 return;
             foreach (Component c in components.ToArray())
             {
-                if (c.live || !c.gameObject.activeInHierarchy)
+                if (c.live || c.waking || !c.gameObject.activeInHierarchy)
                     continue;
                 if (!c.awoken)
                 {
-                    c.awoken = true;
+                    c.awoken = c.waking = true;
                     Send(c, "Awake");
+                    c.waking = false;
                 }
                 if (c.live || !c.gameObject.activeInHierarchy)
                     continue;

@@ -160,6 +160,11 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
+        public T[] GetComponents<T>()
+        {
+            return components.OfType<T>().ToArray();
+        }
+
         public T GetComponentInChildren<T>()
         {
             T found = GetComponent<T>();
@@ -192,7 +197,7 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        internal bool awoken, started, live;
+        internal bool awoken, waking, started, live;
 
         public GameObject gameObject { get; internal set; }
 
