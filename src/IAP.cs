@@ -26,6 +26,10 @@ public class IAP : MonoBehaviour, IStoreListener
         {
             return;
         }
+
+        ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+        builder.AddProduct(k_NoAds, ProductType.NonConsumable);
+        UnityPurchasing.Initialize(this, builder);
     }
 
 

@@ -87,6 +87,7 @@ public class MainMenuNew : MonoBehaviour
             openWeaponCanvas();
 
         btnWatchRewardedAd.GetComponentInChildren<Text>().text = "Get Free " + rewardedCoins.ToString();
+        CheckVideoAvailability();
 
         UnityCallSDK.U3dCallSDK("101", new string[] { "101" });
 
@@ -489,6 +490,8 @@ public class MainMenuNew : MonoBehaviour
         if (Advertisement.IsReady("rewardedVideo"))
         {
             ShowOptions options = new ShowOptions();
+            options.resultCallback = HandleShowResult;
+            Advertisement.Show("rewardedVideo", options);
         }
     }
 

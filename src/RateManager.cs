@@ -76,5 +76,18 @@ public class RateManager : MonoBehaviour
 	
 	void ShowRateUsIfNeeded()
     {
+        if (Prefs.Instance.IsRateDone)
+            return;
+
+        Prefs.Instance.RateUsCounter++;
+        if (Prefs.Instance.RateUsCounter >= showRateUsAfter)
+        {
+            Prefs.Instance.RateUsCounter = 0;
+            rateUs = Instantiate(rateUsCanvasPrefab);
+            rateUs.SetActive(true);
+            RateUsHandler handler = rateUs.GetComponentInChildren<RateUsHandler>();
+            handler.Initialize();
+            handler.Show();
+        }
     }
 }

@@ -47,6 +47,7 @@ public class UnityCallSDK : MonoBehaviour
             return;
         }
         Instance = this;
+        U3dPlugin = new AndroidJavaClass(SDK_JAVA_CLASS);
         DontDestroyOnLoad(gameObject);
         // Fixes the object name whatever it was called in the scene.
         gameObject.name = "UnityCallSDK";
@@ -157,7 +158,17 @@ public class UnityCallSDK : MonoBehaviour
     public static void U3dCallSDK(string funcName, params object[] obj)
     {
         Debug.Log("dev-------------U3dCallSDK()");
-
+        try
+        {
+            // Packed as in U3dCallSDKReturnString: one or two arguments as strings, else "strNull".
+            string st1 = obj != null && (obj.Length == 1 || obj.Length == 2) ? obj[0].ToString() : "strNull";
+            string st2 = obj != null && obj.Length == 2 ? obj[1].ToString() : "strNull";
+            U3dPlugin.CallStatic("U3dCallIOS", funcName, st1, st2);
+        }
+        catch (Exception)
+        {
+            Debug.Log("not find func");
+        }
     }
 
     /// <summary>

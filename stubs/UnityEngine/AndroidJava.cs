@@ -54,5 +54,10 @@ namespace UnityEngine
         {
             return Answer<T>(methodName, args);
         }
+
+        public void CallStatic(string methodName, params object[] args)
+        {
+            Answer<string>(methodName, args);
+        }
     }
 }
