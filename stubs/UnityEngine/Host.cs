@@ -241,16 +241,15 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a method as the engine would: an exception is logged, not thrown.</summary>
-        internal static object Call(object target, MethodInfo method, params object[] args)
+        static void Call(object target, MethodInfo method)
         {
             try
             {
-                return method.Invoke(target, args);
+                method.Invoke(target, null);
             }
             catch (TargetInvocationException e)
             {
                 Debug.LogException(e.InnerException);
-                return null;
             }
         }
     }
