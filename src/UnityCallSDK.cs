@@ -211,10 +211,15 @@ public class UnityCallSDK : MonoBehaviour
 
     public void CallU3d2Sdk(Action closeUI, string funcName)
     {
-        // Kept so the "113" reply can run it.
+        // Kept so the "113" reply can run it, or CloseUI after 10 s if that reply never comes.
         _closeUI = closeUI;
-        Invoke("_closeUI", 10f);
+        Invoke("CloseUI", 10f);
         U3dCallSDK(funcName, funcName);
+    }
+
+    void CloseUI()
+    {
+        _closeUI();
     }
 
     public void SDKCallU3D(string s)

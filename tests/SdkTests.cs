@@ -34,15 +34,25 @@ public class SdkTests
     }
 
     [Fact]
-    public void WithSdk113TheLevelLoadsOnItsCallback()
+    public void WithSdk113TheLevelLoadsOnItsCallbackOrAfterTenSeconds()
     {
         Boot();
         Run("sdk 113 1", "sdk 129 1", "MainMenu Game 1", "MainMenu startGame", "wait 1");
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Assert.Contains(Plugin + "113 113 strNull", AndroidJavaObject.Calls);
 
-        Run("UnityCallSDK SDKCallU3D 113");
+        Run("UnityCallSDK SDKCallU3D 113", "MessageCanvas OKButton");
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
+        GameController level = GameController.Instance;
+        Run("wait 10");
+        Assert.Same(level, GameController.Instance);
+
+        StringWriter log = Log();
+        Run("Player HitPoints 0", "wait 2", "GameController Restart", "wait 9.8");
+        Assert.Same(level, GameController.Instance);
+        Run("wait 0.2");
+        Assert.NotSame(level, GameController.Instance);
+        Assert.DoesNotContain("couldn't be called", log.ToString());
     }
 
     [Fact]
