@@ -79,13 +79,15 @@ public static class Commands
             Host.Frame(FrameSeconds);
     }
 
-    // The first component with a public member of that name: a method is called, a field or
-    // property set or printed, a UnityEvent invoked. The game's exceptions are logged.
+    // The first component with a public member of that name: a method is called (several
+    // parameters comma-separated), a field or property set or printed, a UnityEvent invoked
+    // unless its Button is not interactable. The game's exceptions are logged.
     static string Member(GameObject target, string name, string value)
     {
         foreach (Component c in target.GetComponents<Component>())
         {
-            MethodInfo method = c.GetType().GetMethods().FirstOrDefault(m => m.Name == name && m.GetParameters().Length == (value == null ? 0 : 1));
+            string[] values = value == null ? new string[0] : value.Split(',');
+            MethodInfo method = c.GetType().GetMethods().FirstOrDefault(m => m.Name == name && (m.GetParameters().Length == (value == null ? 0 : 1) || m.GetParameters().Length == values.Length));
             FieldInfo field = c.GetType().GetField(name);
             PropertyInfo property = c.GetType().GetProperty(name);
             if (method == null && field == null && property == null)
@@ -94,7 +96,9 @@ public static class Commands
             {
                 object current = method != null ? null : field != null ? field.GetValue(c) : property.GetValue(c);
                 if (method != null)
-                    method.Invoke(c, value == null ? null : new[] { Parse(value, method.GetParameters()[0].ParameterType) });
+                    method.Invoke(c, method.GetParameters().Length == 1 ? new[] { Parse(value, method.GetParameters()[0].ParameterType) } : values.Select((v, i) => Parse(v, method.GetParameters()[i].ParameterType)).ToArray());
+                else if (current is UnityEvent && c is Button button && !button.interactable)
+                    return target.name + " is not interactable";
                 else if (current is UnityEvent click)
                     click.Invoke();
                 else if (value == null)

@@ -91,6 +91,7 @@ public static class Scenes
         menu.cashtext = Label("Cash", upperStrip, "0");
         CoinAD coin = Btn("Button", upperStrip).gameObject.AddComponent<CoinAD>();
         coin.Getcoin = coin.GetComponent<Button>();
+        coin.Getcoin.onClick.AddListener(coin.ClickCoin);
         coin.time = Label("Time", coin.gameObject, "00:00");
         coin.tel = Obj("Tel", upperStrip);
         coin.CoinUI = Obj("CoinPanel", bg);

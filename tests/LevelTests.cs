@@ -167,8 +167,9 @@ public class LevelTests
         Assert.True(pad.Button1Held);
         Run("ButtonPad Button1_OnPointerUp");
         Assert.False(pad.Button1Held);
-        pad.EnableButton(2, false);
+        Run("ButtonPad EnableButton 2,false");
         Assert.Null(GameObject.Find("ButtonPad/Button2"));
+        Assert.NotNull(GameObject.Find("ButtonPad/Button3"));
     }
 
     [Fact]

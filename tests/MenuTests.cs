@@ -37,8 +37,10 @@ public class MenuTests
         Assert.False(level2.number.gameObject.activeSelf);
         Assert.False(level2.GetComponent<Button>().interactable);
         Assert.False(Find<LevelButton>("Level1").locked.gameObject.activeSelf);
-
         MainMenuNew menu = Find<MainMenuNew>("MainMenu");
+        Run("Level2 onClick");
+        Assert.False(menu.msgPopup.activeSelf);
+
         Run("MainMenu Game 2");
         Assert.True(menu.msgPopup.activeSelf);
         Assert.Equal("锁住的!", menu.msgHeading.text);

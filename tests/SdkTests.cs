@@ -112,7 +112,7 @@ public class SdkTests
     public void CoinCardOffersByFlagPaysClosesAndGatesTheButtonByTheCountdown()
     {
         Boot();
-        Run("sdk 57 1,90", "Button ClickCoin");
+        Run("sdk 57 1,90", "Button onClick");
         CoinAD coin = Find<CoinAD>("Button");
         Assert.True(coin.VideoAD.activeSelf);
         Assert.False(coin.AD.activeSelf);
@@ -124,10 +124,12 @@ public class SdkTests
         Assert.False(coin.CoinUI.activeSelf);
         Assert.False(coin.Getcoin.interactable);
         Assert.Equal("01:29", coin.time.text);
-        Run("wait 90");
+        Run("wait 1", "Button onClick");
+        Assert.False(coin.CoinUI.activeSelf);
+        Run("wait 89");
         Assert.True(coin.Getcoin.interactable);
 
-        Run("sdk 57 0", "Button ClickCoin");
+        Run("sdk 57 0", "Button onClick");
         Assert.True(coin.AD.activeSelf);
         Run("Button GetCoin");
         Assert.Equal(100, Prefs.Instance.CurrentCash);
