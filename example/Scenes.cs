@@ -35,7 +35,7 @@ public static class Scenes
 
         GameObject rateUsCanvas = Obj("RateUsCanvas", null, false);
         RateUsHandler handler = Add<RateUsHandler>("RatePopup", rateUsCanvas);
-        handler.gameObject.AddComponent<Animator>();
+        handler.gameObject.AddComponent<Animator>().clipEvents["RatePopupOut"] = "RateUsOut_Ended";
         Set(handler, "yesBtn", Btn("Yes", handler.gameObject));
         Set(handler, "laterBtn", Btn("Later", handler.gameObject));
         Set(Add<RateManager>("RateManager"), "rateUsCanvasPrefab", rateUsCanvas);

@@ -83,13 +83,14 @@ public class SdkTests
         Run("Later onClick");
         Assert.False(RateManager.Instance.IsRatePopupVisible);
         Assert.False(Prefs.Instance.IsRateDone);
-        Run("RatePopup RateUsOut_Ended");
-        Assert.Null(GameObject.Find("RatePopup"));
+        Assert.Null(GameObject.Find("RateUsCanvas(Clone)"));
 
         Run("MainMenu startGame", "MessageCanvas OKButton", "GameController Menu", "wait 1.5");
+        Assert.NotNull(GameObject.Find("RateUsCanvas(Clone)"));
         StringWriter log = Log();
         Run("Yes onClick");
         Assert.True(Prefs.Instance.IsRateDone);
+        Assert.Null(GameObject.Find("RateUsCanvas(Clone)"));
         Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=" + Application.identifier, log.ToString());
 
         Run("MainMenu startGame", "MessageCanvas OKButton", "GameController Menu", "wait 1.5");

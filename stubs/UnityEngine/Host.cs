@@ -1,6 +1,6 @@
 // Stand-in for the game engine's player loop: the host-side entry points (scene registry, frame
-// step, key press, GUI labels, quit) and the lifecycle messages, Invoke, coroutines, deferred
-// Destroy and scene loading that the game's scripts rely on. It is not the engine.
+// step, key press, GUI labels, quit) and the lifecycle messages, Invoke, coroutines, clip events,
+// deferred Destroy and scene loading that the game's scripts rely on. It is not the engine.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,6 +16,7 @@ namespace UnityEngine
         internal static List<Object> destroyQueue = new List<Object>();
         internal static List<(MonoBehaviour owner, MethodInfo method, float due)> invokes = new List<(MonoBehaviour, MethodInfo, float)>();
         internal static List<Routine> routines = new List<Routine>();
+        internal static List<(GameObject owner, string method)> clipEvents = new List<(GameObject, string)>();
         internal static List<(string name, Action build)> scenes = new List<(string, Action)>();
         internal static bool building;
         internal static int activeScene = -1;
@@ -91,6 +92,12 @@ namespace UnityEngine
             }
             foreach (Routine r in routines.Where(r => r.endOfFrame).ToArray())
                 Resume(r);
+            foreach (var clipEvent in clipEvents.ToArray())
+            {
+                clipEvents.Remove(clipEvent);
+                foreach (Component c in clipEvent.owner.components.ToArray())
+                    Send(c, clipEvent.method);
+            }
             Flush();
             keysDown.Clear();
             if (pendingScene < 0)

@@ -206,9 +206,15 @@ namespace UnityEngine
 
     public class Animator : Component
     {
+        /// <summary>A state's clip event, set by the scene: the method its clip calls when it ends.</summary>
+        public Dictionary<string, string> clipEvents = new Dictionary<string, string>();
+
+        /// <summary>Logged; a state with a clip event calls it on the object's scripts at the end of the frame.</summary>
         public void Play(string stateName)
         {
             Debug.Log("Animator " + name + " plays " + stateName);
+            if (clipEvents.TryGetValue(stateName, out string method))
+                Host.clipEvents.Add((gameObject, method));
         }
     }
 
