@@ -370,9 +370,9 @@ public class MainMenuNew : MonoBehaviour
         {
             UnityCallSDK.U3dCallSDK("129", new string[] { "129" });
         }
-        else
+        if (resultSHOW_SPLSH[0] != "1" && resultSHOW_SPLSH[0] != "3")
         {
-            // The level is loaded here only when the "129" check does not trigger. Otherwise
+            // The level is loaded here only when the "113" check does not trigger. Otherwise
             // loading depends on the "113" callback.
             SceneManager.LoadSceneAsync(PlayerPrefs.GetInt("LastLevel"));
         }

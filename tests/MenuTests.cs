@@ -61,6 +61,10 @@ public class MenuTests
 
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
         Assert.NotNull(GameController.Instance);
+
+        Boot();
+        Run("sdk 129 1", "MainMenu Game 1", "MainMenu startGame");
+        Assert.Equal("Level1", SceneManager.GetActiveScene().name);
     }
 
     [Fact]

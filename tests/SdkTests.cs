@@ -37,7 +37,7 @@ public class SdkTests
     public void WithSdk113TheLevelLoadsOnItsCallbackOrAfterTenSeconds()
     {
         Boot();
-        Run("sdk 113 1", "sdk 129 1", "MainMenu Game 1", "MainMenu startGame", "wait 1");
+        Run("sdk 113 1", "MainMenu Game 1", "MainMenu startGame", "wait 1");
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Assert.Contains(Plugin + "113 113 strNull", AndroidJavaObject.Calls);
 
