@@ -1,6 +1,7 @@
 using ChartboostSDK;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
@@ -447,11 +448,11 @@ public class TextureInfo
     public TextureInfo(string id, string x, string y, string text, string textsize, string touming, string r, string g, string b)
     {
         Id = id;
-        Pos = new Vector2(float.Parse(x), float.Parse(y));
+        Pos = new Vector2(float.Parse(x, CultureInfo.InvariantCulture), float.Parse(y, CultureInfo.InvariantCulture));
         Text = text;
-        Textsize = float.Parse(textsize);
+        Textsize = float.Parse(textsize, CultureInfo.InvariantCulture);
         // Channels run 0–255 and are scaled to 0–1: "255" gives 1.0 and "128" gives about 0.502.
         // touming becomes alpha.
-        Color = new Color(float.Parse(r) / 255f, float.Parse(g) / 255f, float.Parse(b) / 255f, float.Parse(touming) / 255f);
+        Color = new Color(float.Parse(r, CultureInfo.InvariantCulture) / 255f, float.Parse(g, CultureInfo.InvariantCulture) / 255f, float.Parse(b, CultureInfo.InvariantCulture) / 255f, float.Parse(touming, CultureInfo.InvariantCulture) / 255f);
     }
 }
