@@ -16,15 +16,10 @@ public class CoinAD : MonoBehaviour
     {
         //电话
         tel.gameObject.SetActive(false);
-        string abc = "100";
-        string[] userIDArray;
-        object[] _param;
-        _param = new string[] { "100" };
         // The SDK returns a comma-separated string; only the first field is read. An empty reply
         // yields one empty field, which hides the phone button.
-        string a = UnityCallSDK.U3dCallSDKReturnString(abc, _param);
-        userIDArray = a.Split(',');
-        if (userIDArray[0] == "2" || userIDArray[0] == "3")
+        string[] resultBtnMore = UnityCallSDK.U3dCallSDKReturnString("100", new string[] { "100" }).Split(',');
+        if (resultBtnMore[0] == "2" || resultBtnMore[0] == "3")
         {
             tel.gameObject.SetActive(true);
         }
@@ -35,31 +30,16 @@ public class CoinAD : MonoBehaviour
 
         // The coin panel starts closed so it only appears through ClickCoin.
         CoinUI.SetActive(false);
-        string abc2 = "57";
-        string[] userIDArray2;
-        object[] _param2;
-        _param2 = new string[] { "57" };
-        string a2 = UnityCallSDK.U3dCallSDKReturnString(abc2, _param2);
-        userIDArray2 = a2.Split(',');
+        string[] resultCoin = UnityCallSDK.U3dCallSDKReturnString("57", new string[] { "57" }).Split(',');
         // The whole coin button is hidden only when flag 57 is 0 or 2 and a query of 7 returns 0
         // or 2.
-        if (userIDArray2[0] == "0" || userIDArray2[0] == "2")
+        if (resultCoin[0] == "0" || resultCoin[0] == "2")
         {
-            string number = "7";
-            object[] param1;
-            param1 = new string[] { "7" };
-            string b1 = UnityCallSDK.U3dCallSDKReturnString(number, param1);
-            string numberArray1 = b1.Split(',')[0];
-            bool hide = numberArray1 == "0";
+            bool hide = UnityCallSDK.U3dCallSDKReturnString("7", new string[] { "7" }).Split(',')[0] == "0";
             // Query 7 is made again only when the first reply was not 0.
             if (!hide)
             {
-                string number2 = "7";
-                object[] param2;
-                param2 = new string[] { "7" };
-                string b2 = UnityCallSDK.U3dCallSDKReturnString(number2, param2);
-                string numberArray2 = b2.Split(',')[0];
-                hide = numberArray2 == "2";
+                hide = UnityCallSDK.U3dCallSDKReturnString("7", new string[] { "7" }).Split(',')[0] == "2";
             }
             if (hide)
             {
@@ -94,14 +74,9 @@ public class CoinAD : MonoBehaviour
     {
         Debug.Log("dbg---------ClickCoin");
         CoinUI.SetActive(true);
-        string abc = "57";
-        string[] userIDArray;
-        object[] _param;
-        _param = new string[] { "57" };
-        string a = UnityCallSDK.U3dCallSDKReturnString(abc, _param);
-        userIDArray = a.Split(',');
+        string[] resultCoin = UnityCallSDK.U3dCallSDKReturnString("57", new string[] { "57" }).Split(',');
         // Flag 57 at 1 or 3 selects the video offer; any other value shows the regular ad panel.
-        if (userIDArray[0] == "1" || UnityCallSDK.U3dCallSDKReturnString(abc, _param).Split(',')[0] == "3")
+        if (resultCoin[0] == "1" || UnityCallSDK.U3dCallSDKReturnString("57", new string[] { "57" }).Split(',')[0] == "3")
         {
             VideoAD.SetActive(true);
             AD.SetActive(false);
@@ -121,9 +96,9 @@ public class CoinAD : MonoBehaviour
     {
         Debug.Log("dbg----------GetCoin");
         Prefs.Instance.CurrentCash = Prefs.Instance.CurrentCash + 50;
-        GameObject ks = GameObject.Find("SettingsCanvas");
-        Transform bga = ks.transform.Find("bg");
-        Transform upperStrip = bga.transform.Find("upperStrip");
+        GameObject settingsCanvas = GameObject.Find("SettingsCanvas");
+        Transform bg = settingsCanvas.transform.Find("bg");
+        Transform upperStrip = bg.transform.Find("upperStrip");
         Transform btn = upperStrip.transform.Find("Button");
 
         CoinAD c = btn.GetComponent<CoinAD>();
@@ -136,10 +111,7 @@ public class CoinAD : MonoBehaviour
     public void GetVideoCoin()
     {
         Debug.Log("dbg----------GetVideoCoin");
-        string abc = "57";
-        object[] _param;
-        _param = new string[] { "购买道具" };
-        UnityCallSDK.U3dCallSDK(abc, _param);
+        UnityCallSDK.U3dCallSDK("57", new string[] { "购买道具" });
     }
     public static void callAndroid()
     {
@@ -155,9 +127,9 @@ public class CoinAD : MonoBehaviour
     {
         Debug.Log("dbg------CoinAD-----callUnity--");
         Prefs.Instance.CurrentCash = Prefs.Instance.CurrentCash + 50;
-        GameObject ks = GameObject.Find("SettingsCanvas");
-        Transform bga = ks.transform.Find("bg");
-        Transform upperStrip = bga.transform.Find("upperStrip");
+        GameObject settingsCanvas = GameObject.Find("SettingsCanvas");
+        Transform bg = settingsCanvas.transform.Find("bg");
+        Transform upperStrip = bg.transform.Find("upperStrip");
         Transform btn = upperStrip.transform.Find("Button");
         CoinAD c = btn.GetComponent<CoinAD>();
         c.CoinUI.SetActive(false);
