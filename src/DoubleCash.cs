@@ -8,15 +8,10 @@ public class DoubleCash : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        string abc = "56";
-        string[] userIDArray;
-        object[] _param;
-        _param = new string[] { "56" };
-        string a = UnityCallSDK.U3dCallSDKReturnString(abc, _param);
-        userIDArray = a.Split(',');
+        string[] result = UnityCallSDK.U3dCallSDKReturnString("56", new string[] { "56" }).Split(',');
 
         // Flag 56 at 1 or 3 shows the video button; otherwise the regular ad button is shown.
-        if (userIDArray[0] == "1" || UnityCallSDK.U3dCallSDKReturnString(abc, _param).Split(',')[0] == "3")
+        if (result[0] == "1" || UnityCallSDK.U3dCallSDKReturnString("56", new string[] { "56" }).Split(',')[0] == "3")
         {
             adVideo.SetActive(true);
             ad.SetActive(false);
@@ -40,16 +35,10 @@ public class DoubleCash : MonoBehaviour
     /// </summary>
     public void GetDoubleCash()
     {
-        string abc = "6";
-        object[] _param;
-        _param = new string[] { "购买道具" };
-        UnityCallSDK.U3dCallSDK(abc, _param);
+        UnityCallSDK.U3dCallSDK("6", new string[] { "购买道具" });
     }
     public void GetVideoDoubleCash()
     {
-        string abc = "56";
-        object[] _param;
-        _param = new string[] { "购买道具" };
-        UnityCallSDK.U3dCallSDK(abc, _param);
+        UnityCallSDK.U3dCallSDK("56", new string[] { "购买道具" });
     }
 }

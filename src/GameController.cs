@@ -328,13 +328,9 @@ public class GameController : MonoBehaviour
         MainMenuNew.isNextPressed = true;
         Time.timeScale = 1;
         UnityCallSDK.enemiesnum = 0;
-		string n = "108";
-		object[] n2 = new string[]{ "108"};
-		UnityCallSDK.U3dCallSDK(n, n2);
+		UnityCallSDK.U3dCallSDK("108", new string[]{ "108"});
 
-        string name = "126";
-        object[] qName = new string[] { "126" };
-        UnityCallSDK.U3dCallSDK(name, qName);
+        UnityCallSDK.U3dCallSDK("126", new string[] { "126" });
 
         SceneManager.LoadScene (0);
 
@@ -360,12 +356,8 @@ public class GameController : MonoBehaviour
 
         loading.SetActive(true);
 
-        string name = "113";
-
-
-        object[] qName = new string[] { "113" };
-        string[] qNames = UnityCallSDK.U3dCallSDKReturnString(name, qName).Split(new char[] { ',' });
-        if (qNames[0] == "1" || qNames[0] == "3")
+        string[] result = UnityCallSDK.U3dCallSDKReturnString("113", new string[] { "113" }).Split(new char[] { ',' });
+        if (result[0] == "1" || result[0] == "3")
         {
             UnityCallSDK.Instance.CallU3d2Sdk(startScene, "113");  
         }

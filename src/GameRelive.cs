@@ -98,15 +98,13 @@ public class GameRelive : MonoBehaviour {
 
     public void GetRelive()
     {
-        string n1 = "购买道具";
-        UnityCallSDK.U3dCallSDK("1", new string[] { n1 });
+        UnityCallSDK.U3dCallSDK("1", new string[] { "购买道具" });
         Debug.Log("miroro----GameRelive-----GameRelive-");
     }
 
     public void GetVideoRelive()
     {
-        string n1 = "购买道具";
-        UnityCallSDK.U3dCallSDK("51", new string[] { n1 });
+        UnityCallSDK.U3dCallSDK("51", new string[] { "购买道具" });
         Debug.Log("miroro----GameRelive-----GetVideoRelive-");
     }
 }
