@@ -47,14 +47,12 @@ public class AdmobManager : MonoBehaviour
     void Initialize()
     {
 
-        string appId;
-        appId = androidAppId;
+        string appId = androidAppId;
     }
     // 请求全屏广告
     void RequestInterstitial()
     {
-        string adUnitId;
-        adUnitId = androidInterstitialId;
+        string adUnitId = androidInterstitialId;
         // Any previous interstitial is cleared before a new request, so ShowInterstitial always
         // re-requests after showing.
         CleanInterstitial();

@@ -265,9 +265,7 @@ public class MainMenuNew : MonoBehaviour
             }
             else
             {
-                string msgHeading = "消息!";
-                string msgDescription = "你需要更多钱";
-                showPopMsg(msgHeading, msgDescription);
+                showPopMsg("消息!", "你需要更多钱");
                 //User does not have enough money
             }
         }
@@ -304,9 +302,7 @@ public class MainMenuNew : MonoBehaviour
         // returns 0 for a missing key, so a level never marked stays locked.
         if (level != 1 && PlayerPrefs.GetInt("complete" + level) == 0)
         {
-            string msgHeading = "锁住的!";
-            string msgDescription = "清理之前的关卡以解锁";
-            showPopMsg(msgHeading, msgDescription);
+            showPopMsg("锁住的!", "清理之前的关卡以解锁");
         }
         else
         {
@@ -474,9 +470,7 @@ public class MainMenuNew : MonoBehaviour
     {
         Prefs.Instance.CurrentCash += rewardedCoins;
         btnWatchRewardedAd.SetActive(false);
-        string msgHeading = "CONGRATULATIONS!";
-        string msgDescription = "Your reward have been added successfully";
-        showPopMsg(msgHeading, msgDescription);
+        showPopMsg("CONGRATULATIONS!", "Your reward have been added successfully");
     }
 
     void hideMsg()

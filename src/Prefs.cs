@@ -108,7 +108,7 @@ public class Prefs : MonoBehaviour {
     {
         get
         {
-            return PlayerPrefs.GetInt(k_RateUsCounter, 0); ;
+            return PlayerPrefs.GetInt(k_RateUsCounter, 0);
         }
         set
         {

@@ -374,7 +374,7 @@ public class UnityCallSDK : MonoBehaviour
     {
         GameObject.Find("GameController").GetComponent<GameController>().startScene();
     }
-    public void ReceiveMsg(string str111)
+    public void ReceiveMsg(string msg)
     {
         if (Application.platform == RuntimePlatform.Android)
         {
