@@ -394,22 +394,22 @@ public class UnityCallSDK : MonoBehaviour
                         // Nine '@' fields in order: id, x, y, text, size, alpha, r, g, b. Each is
                         // a '#' list, and the lists are matched by index.
                         string[] textures = result.Split('@');
-                        string[] t1 = textures[0].Split('#');
-                        string[] t2 = textures[1].Split('#');
-                        string[] t3 = textures[2].Split('#');
-                        string[] t4 = textures[3].Split('#');
-                        string[] t5 = textures[4].Split('#');
-                        string[] t6 = textures[5].Split('#');
-                        string[] t7 = textures[6].Split('#');
-                        string[] t8 = textures[7].Split('#');
-                        string[] t9 = textures[8].Split('#');
+                        string[] ids = textures[0].Split('#');
+                        string[] xs = textures[1].Split('#');
+                        string[] ys = textures[2].Split('#');
+                        string[] texts = textures[3].Split('#');
+                        string[] textSizes = textures[4].Split('#');
+                        string[] alphas = textures[5].Split('#');
+                        string[] reds = textures[6].Split('#');
+                        string[] greens = textures[7].Split('#');
+                        string[] blues = textures[8].Split('#');
 
-                        for (int i = 0; i < t1.Length; i++)
+                        for (int i = 0; i < ids.Length; i++)
                         {
                             // An id already present keeps its first entry.
-                            if (TextureInfo.ContainsKey(t1[i]) == false)
+                            if (TextureInfo.ContainsKey(ids[i]) == false)
                             {
-                                TextureInfo.Add(t1[i], new TextureInfo(t1[i], t2[i], t3[i], t4[i], t5[i], t6[i], t7[i], t8[i], t9[i]));
+                                TextureInfo.Add(ids[i], new TextureInfo(ids[i], xs[i], ys[i], texts[i], textSizes[i], alphas[i], reds[i], greens[i], blues[i]));
                             }
                         }
 
